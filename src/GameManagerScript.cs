@@ -130,7 +130,7 @@ public class GameManagerScript : MonoBehaviour {
 		mfTemp3  = Mathf.Round(mfTemp3);
 		mfTemp3 = mfTemp3%100;
 		mfTemp4 = mfTemp3/100;
-		mfDistance = Mathf.Round(mfDistance);
+		mfDistance = (Mathf.Round(mfDistance*100)-mfTemp3)/100;
 		mfDistance = mfDistance+mfTemp4;
 	}
 
@@ -174,7 +174,7 @@ public class GameManagerScript : MonoBehaviour {
 		mfTemp1  = Mathf.Round(mfTemp1);
 		mfTemp1 = mfTemp1%100;
 		mfTemp2 = mfTemp1/100;
-		mfSeconds = Mathf.Round(mfSeconds);
+		mfSeconds = (Mathf.Round(mfSeconds*100)-mfTemp1)/100;
 		mfSeconds = mfSeconds+mfTemp2;
 	}
 	void DisplayTime()
