@@ -38,7 +38,7 @@ public class GameTests
 
 	static void PlaceSeat(float z)
 	{
-		Seat.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		Seat.rigidbody.velocity = Vector3.zero;
 		Seat.position = new Vector3(Seat.position.x, Seat.position.y, z);
 	}
 
@@ -92,10 +92,10 @@ public class GameTests
 		Assert.Equal(6f, GameObject.Find("HighScoreMark(Clone)").transform.position.z);
 		// The nudge of the first frame (10), then two frames leaning back (-10 each).
 		Assert.Equal(1.2f, Roller.velocity.z, 4);
-		Assert.Equal(-0.2f, Seat.GetComponent<Rigidbody>().velocity.z, 4);
+		Assert.Equal(-0.2f, Seat.rigidbody.velocity.z, 4);
 		Run("hold left 4", "wait 1");
 		Assert.Equal(-1.2f, Roller.velocity.z, 4);
-		Assert.Equal(0.6f, Seat.GetComponent<Rigidbody>().velocity.z, 4);
+		Assert.Equal(0.6f, Seat.rigidbody.velocity.z, 4);
 	}
 
 	[Theory]
@@ -109,7 +109,7 @@ public class GameTests
 		PlayAt(0);
 		Seat.eulerAngles = new Vector3(tilt, 0, 0);
 		Run("hold right 1", "wait 1");
-		Assert.Equal(strength * Engine.FrameTime, Seat.GetComponent<Rigidbody>().velocity.magnitude, 4);
+		Assert.Equal(strength * Engine.FrameTime, Seat.rigidbody.velocity.magnitude, 4);
 	}
 
 	[Fact]
@@ -287,7 +287,7 @@ public class GameTests
 		{
 			Run("tap SettingsButton");
 			Roller.velocity = new Vector3(0, 0, 5);
-			Seat.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 5);
+			Seat.rigidbody.velocity = new Vector3(0, 0, 5);
 			Seat.eulerAngles = new Vector3(40, 0, 0);
 			Run(screen == "StartScreen" ? "back" : "wait 1", "wait 1");
 			Assert.NotNull(GameObject.Find(screen));
