@@ -133,7 +133,7 @@ public class GameTests
 		Program.Start();
 		Run("wait 50");
 		PlayAt(3.5f);
-		Run("wait 23", "hit Ground1");
+		Run("wait 28", "hit Ground1");
 		Assert.Contains("sound: Crash", mOutput.ToString());
 		Assert.Equal(eGameStates.Shake, Game.eCurrentState);
 		Assert.NotNull(GameObject.Find("GameOverScreen"));
@@ -150,9 +150,9 @@ public class GameTests
 		Assert.Equal(0, GameObject.Find("Main Camera").transform.position.x);
 		Assert.Equal(3.5f, PlayerPrefs.GetFloat("HighScore"));
 		Assert.Equal(3.5f, PlayerPrefs.GetFloat("TotalDistance"));
-		Assert.Equal(0.48f, PlayerPrefs.GetFloat("TotalTime"));
-		Assert.Equal("TIME SPENT \n0.48 secs", Text("Text_Time"));
-		Assert.Equal("TOTAL TIME SPENT ON WHEEL\n0.48 secs", Text("Text_TotalTime"));
+		Assert.Equal(0.58f, PlayerPrefs.GetFloat("TotalTime"));
+		Assert.Equal("TIME SPENT \n0.58 secs", Text("Text_Time"));
+		Assert.Equal("TOTAL TIME SPENT ON WHEEL\n0.58 secs", Text("Text_TotalTime"));
 		Assert.Equal("TOTAL DISTANCE TRAVELLED\n3.5 METERS", Text("Text_TotalDistance"));
 		Assert.Equal("MAXIMUM DISTANCE TRAVELLED\n3.5METERS", Text("Text_HighScore"));
 		Vector3 roller = GameObject.Find("Roller").transform.position;
