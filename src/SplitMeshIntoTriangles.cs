@@ -63,13 +63,15 @@ public class SplitMeshIntoTriangles : MonoBehaviour {
 					     GO.AddComponent<MeshFilter>().mesh = mesh;
 					     GO.AddComponent <SphereCollider>();
 					     // The explosion is centred on this object, with force 100 and radius 50.
-					     // Each piece lives between 1 and 2.5 s.
+					     // Each piece lives between 1 and 2.5 s; its mesh goes at 2.5 s.
 					     GO.AddComponent<Rigidbody>().AddExplosionForce(100,transform.position,50);
 					     Destroy(GO,1+Random.Range(0,1.5f));
+					     Destroy(mesh,2.5f);
 				    	}
 			 }
 			 MR.enabled = false;
 			  yield return new WaitForSeconds(0.8f);
+			 Destroy(M);
 			 Destroy(gameObject);
 		
 		
@@ -79,6 +81,7 @@ public class SplitMeshIntoTriangles : MonoBehaviour {
 	
 	void OnMouseDown()
 	{
-		StartCoroutine(SplitMesh());
+		if(GetComponent<MeshRenderer>().enabled)
+			StartCoroutine(SplitMesh());
 	}
 }

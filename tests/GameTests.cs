@@ -260,7 +260,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TheGameOverScreenShattersItsMeshAndATapDoesTheSame()
+	public void TheGameOverScreenShattersItsMeshOnceEvenWhenTapped()
 	{
 		Program.Start();
 		Run("tap StartButton", "hit Ground1");
@@ -268,13 +268,13 @@ public class GameTests
 		Assert.Equal(new[] { "Triangle0", "Triangle5", "Triangle10", "Triangle15" }, Pieces());
 		Assert.False(GameObject.Find("Shatter").GetComponent<MeshRenderer>().enabled);
 		Run("tap Shatter");
-		Assert.Equal(8, Pieces().Length);
+		Assert.Equal(4, Pieces().Length);
 		Assert.All(Object.FindObjectsOfType<Rigidbody>().Where(body => body.name.StartsWith("Triangle")), body => Assert.True(body.velocity.magnitude > 0));
 		Run("wait 38");
 		Assert.NotNull(GameObject.Find("Shatter"));
 		Run("wait 2");
 		Assert.Null(GameObject.Find("Shatter"));
-		Assert.Equal(8, Pieces().Length);
+		Assert.Equal(4, Pieces().Length);
 		Run("wait 90");
 		Assert.Empty(Pieces());
 	}
