@@ -63,10 +63,11 @@ public class SplitMeshIntoTriangles : MonoBehaviour {
 					     GO.AddComponent<MeshFilter>().mesh = mesh;
 					     GO.AddComponent <SphereCollider>();
 					     // The explosion is centred on this object, with force 100 and radius 50.
-					     // Each piece lives between 1 and 2.5 s; its mesh goes at 2.5 s.
+					     // Each piece lives between 1 and 2.5 s, and its mesh goes with it.
 					     GO.AddComponent<Rigidbody>().AddExplosionForce(100,transform.position,50);
-					     Destroy(GO,1+Random.Range(0,1.5f));
-					     Destroy(mesh,2.5f);
+					     float life = 1+Random.Range(0,1.5f);
+					     Destroy(GO,life);
+					     Destroy(mesh,life);
 				    	}
 			 }
 			 MR.enabled = false;
