@@ -225,7 +225,7 @@ public class GameManagerScript : MonoBehaviour {
 			_goRod.collider.enabled = true;
 
 			_SeatObj.rigidbody.isKinematic = false;
-			_SeatObj.rigidbody.velocity =new Vector3(0,10,00);
+			_SeatObj.rigidbody.velocity =new Vector3(0,10,0);
 			_SeatObj.collider.enabled = true;
 			mbOneUpdate1 = true;
 		}

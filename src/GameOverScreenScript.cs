@@ -7,7 +7,7 @@ public class GameOverScreenScript : GUIItemsManager
 	public TextMesh _DistanceTXT;
 	#endregion
 	
-	#region Private Decalarations
+	#region Private Declarations
 	private Vector3 textParentPosition;
 	private float mfDistance;
 	#endregion
@@ -65,7 +65,7 @@ public class GameOverScreenScript : GUIItemsManager
 	
 	void DisplayDistance()
 	{
-		_DistanceTXT.text = ((int)(mfDistance) + 0)+" METERS";
+		_DistanceTXT.text = (int)mfDistance+" METERS";
 	}
 	#endregion
 }

@@ -50,17 +50,17 @@ public class SeatController : MonoBehaviour
 				// Push strength depends on tilt from vertical. Under 10° it is 10, under 30° it is
 				// 15, under 70° it is 0.45 per degree (50° gives 22.5), and from 70° on it is 0.
 				float angleDeg = Vector3.Angle(transform.up,Vector3.up);
-				if((angleDeg) < 10f)
+				if(angleDeg < 10f)
 				{
 					sensitivity = 10f;
 				}
-				else if((angleDeg) < 30f)
+				else if(angleDeg < 30f)
 				{
 					sensitivity = 15f;
 				}
-				else if((angleDeg) < 70f)
+				else if(angleDeg < 70f)
 				{
-					sensitivity = (angleDeg)* 0.45f;
+					sensitivity = angleDeg* 0.45f;
 				}
 				else 
 				{
