@@ -43,7 +43,7 @@ public class GameManagerScript : MonoBehaviour {
 	private float mfDistance,mfTimeAwake,mfTotalTime,mfTotalDistance,mfPrev_High,mfSeconds,mfTemp1,mfTemp2,mfTemp3,mfTemp4;
 	private int count,miAttempts,miSoundStatus;
 	private bool mbOneUpdate;
-	private Vector3 TextPositon,mvMaxDistancePosition;
+	private Vector3 TextPosition,mvMaxDistancePosition;
 	public bool _bStartTimer;
 	public float _CurrentDistance
 	{
@@ -58,7 +58,7 @@ public class GameManagerScript : MonoBehaviour {
 		instance = this;
 		ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Banner_Top_Ads,string.Empty,null);
 		mfTimeAwake=Time.time;
-		TextPositon = new Vector3(_Seat.transform.position.x,_Seat.transform.position.y,_Seat.transform.position.z);
+		TextPosition = _Seat.transform.position;
 		// The high-score label sits at the stored high-score distance along z. A missing key reads
 		// as 0.
 		mvMaxDistancePosition = new Vector3(4f,0,PlayerPrefs.GetFloat("HighScore"));
