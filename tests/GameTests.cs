@@ -1,5 +1,5 @@
-// One short test a job of ../shared/DESIGN.md, through scene 0 as example/ builds it and the
-// commands as example/ takes them, then the rules that the jobs rest on.
+// One short test for each thing the game does, through scene 0 as example/ builds it and the
+// commands as example/ takes them, then the rules that those rest on.
 using System.IO;
 using System.Linq;
 using UnityEngine;
